@@ -1,0 +1,21 @@
+using TMPro;
+using UnityEngine;
+
+namespace MidaLin
+{
+    public class Resolutions : MonoBehaviour
+    {
+        private void Awake()
+        {
+            MenuToggle toggle = GetComponent<MenuToggle>();
+            Resolution[] resolutions = Screen.resolutions;
+            Resolution currentResolution = Screen.currentResolution;
+            // Entries follow Screen.resolutions order, so a list position matches the index stored
+            // under Video/Resolution.
+            foreach (Resolution resolution in resolutions)
+            {
+                toggle.options.Add(resolution.width + " × " + resolution.height + " (" + resolution.refreshRate + "Hz)");
+            }
+        }
+    }
+}
