@@ -134,6 +134,7 @@ public class GameManager : MonoBehaviour
     {
         winGameText.gameObject.SetActive(false);
         gameOverText.gameObject.SetActive(false);
+        restartButton.gameObject.SetActive(false);
         retryButton.gameObject.SetActive(false);
         winTimerText.gameObject.SetActive(false);
         nextLevelButton.gameObject.SetActive(false);

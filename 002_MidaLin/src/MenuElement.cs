@@ -51,7 +51,7 @@ namespace MidaLin
 
         public void OnPointerEnter(PointerEventData eventData)
         {
-            menu.UpdateIndex(index);
+            menu.PointerEnter(transform);
         }
 
         public void OnPointerDown(PointerEventData eventData)
