@@ -32,7 +32,8 @@ public static class Commands
                     Click(side == null ? rest : string.Join(" ", words.Skip(1).SkipLast(1)), side);
                     break;
                 case "point":
-                    Point(rest);
+                    Enter(rest == "" ? null : Find(rest));
+                    Host.Step(Step);
                     break;
                 case "rightdrag":
                     Host.axes["Mouse X"] = Number(words[1]);
@@ -86,7 +87,7 @@ public static class Commands
         RectTransform rect = target.GetComponent<RectTransform>();
         float width = rect ? rect.sizeDelta.x : 0;
         float x = target.transform.position.x + width * (side == "left" ? 0.25f : side == "right" ? 0.75f : 0.5f);
-        Host.pointer = target;
+        if (Host.pointer != target) Enter(target);
         Host.mousePosition = new Vector3(x, target.transform.position.y, 0);
         Host.buttons[0] = Host.buttonsDown[0] = true;
         Button button = target.GetComponent<Button>();
@@ -104,13 +105,13 @@ public static class Commands
         Host.buttons[0] = false;
     }
 
-    static void Point(string name)
+    /// <summary>The pointer moves over the object (or over nothing): UI elements hear it enter.</summary>
+    static void Enter(GameObject target)
     {
-        Host.pointer = name == "" ? null : Find(name);
-        if (Host.pointer && Host.pointer.GetComponent<RectTransform>())
-            foreach (IPointerEnterHandler handler in Host.pointer.GetComponents<IPointerEnterHandler>())
+        Host.pointer = target;
+        if (target && target.GetComponent<RectTransform>())
+            foreach (IPointerEnterHandler handler in target.GetComponents<IPointerEnterHandler>())
                 handler.OnPointerEnter(new PointerEventData(EventSystem.current));
-        Host.Step(Step);
     }
 
     static void Show()
