@@ -58,7 +58,11 @@ namespace UnityEngine
         /// <summary>Drops every object and timer and forgets the loaded PlayerPrefs.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
             objects.Clear();
             assets.Clear();
             destroys.Clear();
