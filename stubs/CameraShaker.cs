@@ -35,6 +35,7 @@ namespace EZCameraShake
                 transform.localPosition = rest;
                 return;
             }
+            // A tenth of a unit per point of magnitude at full strength.
             var offset = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f));
             transform.localPosition = rest + offset * (magnitude * strength * 0.1f);
         }
