@@ -58,12 +58,7 @@ namespace UnityEngine
         /// <summary>Drops every object and timer and forgets the loaded PlayerPrefs.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects)
-            {
-                g.destroyed = true;
-                foreach (Component c in g.components) c.destroyed = true;
-            }
-            objects.Clear();
+            foreach (GameObject g in objects.ToList()) Remove(g);
             assets.Clear();
             destroys.Clear();
             invokes.Clear();

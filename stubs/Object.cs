@@ -149,8 +149,8 @@ namespace UnityEngine
             foreach (Component c in components.ToList()) Host.Send(c, methodName, value);
         }
 
-        public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => g.IsLive && g.name == name);
-        public static GameObject FindWithTag(string tag) => Host.objects.FirstOrDefault(g => g.IsLive && g.tag == tag);
+        public static GameObject Find(string name) => Host.Live.FirstOrDefault(g => g.name == name);
+        public static GameObject FindWithTag(string tag) => Host.Live.FirstOrDefault(g => g.tag == tag);
     }
 
     public class Component : Object
