@@ -52,13 +52,6 @@ static class Play
 
     public static bool Shown(string name) => Find(name) != null;
 
-    public static string Show()
-    {
-        log.Clear();
-        Run("show");
-        return string.Join("\n", log);
-    }
-
     /// <summary>The lines printed by the commands.</summary>
     public static List<string> Printed(params string[] lines)
     {
