@@ -169,6 +169,8 @@ public class GameTests
         Play.Run("click Previous Level");
         Assert.Equal("Level 1", Play.Text("Level Text"));
         Assert.False(Play.Shown("Puzzle 2(Clone)"));
+        Play.Run("click Previous Level", "wait 0.1");
+        Assert.True(Play.Shown("Puzzle 1(Clone)"));
         Win();
         Play.Run("click Next Level", "click Block", "collide Objective Floor", "click Retry");
         Assert.Equal(("Level 2", "3"), (Play.Text("Level Text"), Play.Text("Score Text")));

@@ -324,8 +324,8 @@ public class Block : MonoBehaviour
 
     void Poof()
     {
-        Instantiate(poofEffect, transform.position, transform.rotation);
-        poofEffect.transform.parent = null;
+        GameObject poof = Instantiate(poofEffect, transform.position, transform.rotation);
+        poof.transform.parent = null;
         Belrora.Audio.Play("Audio/open1", true, .5f);
     }
 

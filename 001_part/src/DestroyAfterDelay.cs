@@ -14,8 +14,8 @@ public class DestroyAfterDelay : MonoBehaviour
 
     void Poof()
     {
-        Instantiate(poofEffect, transform.position, transform.rotation);
-        poofEffect.transform.parent = null;
+        GameObject poof = Instantiate(poofEffect, transform.position, transform.rotation);
+        poof.transform.parent = null;
         Belrora.Audio.Play("Audio/open1", true, .5f);
     }
 }

@@ -162,7 +162,8 @@ public class GameManager : MonoBehaviour
 
     public void PreviousLevel()
     {
-        LoadLevel(currentLevel - 1);
+        // There is no level before the first, so the first stays.
+        if (currentLevel > 0) LoadLevel(currentLevel - 1);
     }
 
     public void CurrentLevel()
