@@ -128,6 +128,8 @@ namespace UnityEngine
         public static float Clamp01(float value) => Math.Clamp(value, 0, 1);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float Round(float f) => MathF.Round(f);
+        public static float Ceil(float f) => MathF.Ceiling(f);
+        public static float Floor(float f) => MathF.Floor(f);
         public static float Max(float a, float b) => MathF.Max(a, b);
         public static float Min(float a, float b) => MathF.Min(a, b);
         public static float Abs(float f) => MathF.Abs(f);

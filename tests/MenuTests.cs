@@ -58,7 +58,7 @@ public class MenuTests
     public void ExitQuits()
     {
         Play.Boot();
-        Play.Run("key s", "key s", "key space");
+        Play.Run("key s", "key s", "key return");
         Assert.True(Host.quit);
     }
 
@@ -112,6 +112,11 @@ public class MenuTests
         Options.Set("Video/Shadows", 0);
         Play.Restart();
         Assert.Equal((1280, FullScreenMode.Windowed, ShadowQuality.Disable), (Screen.width, Screen.fullScreenMode, QualitySettings.shadows));
+
+        // A stored resolution the screen no longer offers gives way to the current one.
+        Options.Set("Video/Resolution", 9);
+        Play.Restart();
+        Assert.Equal((1920, 1), (Screen.width, Options.Get("Video/Resolution")));
     }
 
     [Fact]
@@ -122,5 +127,21 @@ public class MenuTests
         Play.Run("key s", "key space", "key space");
         Assert.Equal(10, Play.Find("holder").GetComponent<HorizontalLayoutGroup>().spacing);
         Assert.Null(Play.Find("holder").GetComponent<VerticalLayoutGroup>());
+        Play.Run("key s", "key s", "wait 1");
+        Assert.Equal(0, Play.Find("holder").GetComponent<RectTransform>().offsetMax.y);
+    }
+
+    [Fact]
+    public void AnItemHiddenAtStartCanBeEnabled()
+    {
+        Play.Boot();
+        System.Action build = Host.scenes["BelroraMenu"];
+        Host.scenes["BelroraMenu"] = () => { build(); Play.Find("Exit").SetActive(false); };
+        Host.LoadScene("BelroraMenu");
+        Play.Run("wait 0.1");
+        Assert.Equal(new[] { "Start", "Options" }, Items());
+        Play.Find("MainMenu").GetComponent<Menu>().Enable("Menu/Exit");
+        Play.Run("key s", "key space", "key escape");
+        Assert.Equal(new[] { "Start", "Options", "Exit" }, Items());
     }
 }

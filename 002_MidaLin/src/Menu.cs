@@ -64,19 +64,23 @@ namespace MidaLin
 
         void Update()
         {
-            // Scrolls holder up by the heights of the items above the selection plus 2 per item,
-            // the vertical spacing. Example: index 2 with two 40-high items gives 84.
+            // In a vertical list, scrolls holder up by the heights of the items above the selection
+            // plus 2 per item, the vertical spacing. Example: index 2 with two 40-high items gives
+            // 84. A horizontal row stays in place.
             float holderPosition = 0;
-            for (int i = 0; i < index; i++)
+            for (int i = 0; currentOrientation == Orientation.Vertical && i < index; i++)
             {
                 float itemHeight = items[i].GetComponent<RectTransform>().sizeDelta.y + 2;
                 holderPosition += itemHeight;
             }
 
             RectTransform holderRect = holder.GetComponent<RectTransform>();
-            holderRect.offsetMax = Vector2.Lerp(holderRect.offsetMax, new Vector2(holderRect.offsetMax.x, holderPosition), Time.deltaTime * 6);
-            // Keeps the holder offset on whole units.
-            holderRect.offsetMax = new Vector2(holderRect.offsetMax.x, Mathf.Round(holderRect.offsetMax.y));
+            holderRect.offsetMax = Vector2.Lerp(holderRect.offsetMax, new Vector2(holderRect.offsetMax.x, holderPosition), Time.deltaTime * easeSpeed);
+            // Keeps the holder offset on whole units, rounded towards the target so that a short
+            // step is not undone.
+            float holderY = holderRect.offsetMax.y;
+            holderY = holderY < holderPosition ? Mathf.Min(Mathf.Ceil(holderY), holderPosition) : Mathf.Max(Mathf.Floor(holderY), holderPosition);
+            holderRect.offsetMax = new Vector2(holderRect.offsetMax.x, holderY);
 
             if (components.ContainsKey("selector"))
             {
@@ -107,11 +111,12 @@ namespace MidaLin
 
         private void Preparation()
         {
-            // GetComponentsInChildren skips inactive items by default. Add throws on a duplicate
-            // path, and paths are only parent name plus item name.
-            foreach (MenuElement item in menu.GetComponentsInChildren<MenuElement>())
+            // Inactive items are included so that Enable and Toggle can show them. Their Awake has
+            // not run yet, so the path, parent name plus item name, is built here. Add throws on a
+            // duplicate path.
+            foreach (MenuElement item in menu.GetComponentsInChildren<MenuElement>(true))
             {
-                itemCollection.Add(item.path, item.transform);
+                itemCollection.Add(item.transform.parent.name + "/" + item.name, item.transform);
             }
 
             // Must run after itemCollection is filled: Add registers its own elements, so

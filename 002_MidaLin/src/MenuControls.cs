@@ -24,7 +24,7 @@ namespace MidaLin
                 menu.ControlDown();
             }
 
-            if (Input.GetKeyDown("space") || Input.GetKeyDown("enter"))
+            if (Input.GetKeyDown("space") || Input.GetKeyDown("return") || Input.GetKeyDown("enter"))
             {
                 menu.ControlSelect();
             }

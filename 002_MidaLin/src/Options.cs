@@ -27,7 +27,9 @@ namespace MidaLin
             int refreshRate = Screen.currentResolution.refreshRate;
             FullScreenMode fullScreenMode = FullScreenMode.FullScreenWindow;
 
-            if (PlayerPrefs.HasKey("Video/Resolution"))
+            // A stored index past the end of the list, e.g. after a monitor change, is replaced
+            // like a missing one.
+            if (PlayerPrefs.HasKey("Video/Resolution") && PlayerPrefs.GetInt("Video/Resolution") < resolutions.Length)
             {
                 int val = PlayerPrefs.GetInt("Video/Resolution");
                 width = resolutions[val].width;
@@ -69,7 +71,7 @@ namespace MidaLin
             }
             else
             {
-                fullScreenMode = FullScreenMode.ExclusiveFullScreen;
+                fullScreenMode = FullScreenMode.FullScreenWindow;
                 PlayerPrefs.SetInt("Video/Display", 0);
             }
             // Applied once, after both size and display mode are settled.
