@@ -28,7 +28,6 @@ public class CameraTilt : MonoBehaviour
         {
 
             float mouseY = Input.GetAxis("Mouse Y");
-            float mouseX = Input.GetAxis("Mouse X");
 
 
             // Pitch only, from vertical mouse movement times angle, scaled by deltaTime.

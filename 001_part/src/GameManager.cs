@@ -11,9 +11,9 @@ public class GameManager : MonoBehaviour
     public TextMeshProUGUI levelText;
     public TextMeshProUGUI winTimerText;
     public Image tutorial;
-    public UnityEngine.UI.Button restartButton;
-    public UnityEngine.UI.Button retryButton;
-    public UnityEngine.UI.Button nextLevelButton;
+    public Button restartButton;
+    public Button retryButton;
+    public Button nextLevelButton;
 
     Object[] puzzles;
 

@@ -98,8 +98,6 @@ public class LevelSelector : MonoBehaviour
         // Stores 24 as the reached level; every door is enabled below regardless of this number.
         PlayerPrefs.SetInt("levelReached", 24);
 
-        int levelReached = PlayerPrefs.GetInt("levelReached", 0);
-
         for (int i = 0; i < doors.Length; i++)
         {
             doors[i].interactable = true;

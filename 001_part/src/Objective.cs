@@ -24,7 +24,7 @@ public class Objective : MonoBehaviour
     {
         // Any single axis at 1 or more counts as moving; slower drift lets the win timer keep
         // counting.
-        if ((objectiveRb != null))
+        if (objectiveRb != null)
         {
 
             //If moving endtimer and disable timer
