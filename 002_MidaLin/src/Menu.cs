@@ -31,7 +31,7 @@ namespace MidaLin
         private Orientation currentOrientation;
 
         private int index = 0;
-        private Vector2 velocity = new Vector2(0, 0);
+        private Vector2 velocity = Vector2.zero;
         private string previousMenu;
 
         private float center;
@@ -197,21 +197,21 @@ namespace MidaLin
             if (components.ContainsKey("title"))
             {
                 // The root shows no title; any other node needs a MenuElement for it.
-                components["title"].gameObject.SetActive((currentMenu != menu));
+                components["title"].gameObject.SetActive(currentMenu != menu);
                 if (currentMenu != menu)
                     components["title"].GetComponent<Text>().text = currentMenu.GetComponent<MenuElement>().title;
             }
 
             if (prompts.ContainsKey("back"))
             {
-                prompts["back"].gameObject.SetActive((currentMenu != menu));
+                prompts["back"].gameObject.SetActive(currentMenu != menu);
             }
         }
 
         public GameObject CreateItem(Transform t, int i)
         {
-            GameObject menuObject = Instantiate(t.GetComponent<MenuElement>().template, Vector3.zero, Quaternion.identity, holder) as GameObject;
-            MenuElement script = menuObject.CopyComponent(t.GetComponent<MenuElement>()) as MenuElement;
+            GameObject menuObject = Instantiate(t.GetComponent<MenuElement>().template, Vector3.zero, Quaternion.identity, holder);
+            MenuElement script = menuObject.CopyComponent(t.GetComponent<MenuElement>());
 
             if (t.GetComponent<MenuToggle>())
             {
@@ -243,7 +243,7 @@ namespace MidaLin
                 // runs longer: item 3 waits 0.1 s and moves for 0.45 s.
                 Transform child = menuObject.transform.GetChild(0);
                 Vector3 finalPosition = child.localPosition;
-                float index = (float)i;
+                float index = i;
 
                 if (currentOrientation == Orientation.Horizontal)
                 {

@@ -31,10 +31,10 @@ namespace MidaLin
             // like a missing one.
             if (PlayerPrefs.HasKey("Video/Resolution") && PlayerPrefs.GetInt("Video/Resolution") < resolutions.Length)
             {
-                int val = PlayerPrefs.GetInt("Video/Resolution");
-                width = resolutions[val].width;
-                height = resolutions[val].height;
-                refreshRate = resolutions[val].refreshRate;
+                int resolutionIndex = PlayerPrefs.GetInt("Video/Resolution");
+                width = resolutions[resolutionIndex].width;
+                height = resolutions[resolutionIndex].height;
+                refreshRate = resolutions[resolutionIndex].refreshRate;
             }
             else
             {
@@ -71,7 +71,6 @@ namespace MidaLin
             }
             else
             {
-                fullScreenMode = FullScreenMode.FullScreenWindow;
                 PlayerPrefs.SetInt("Video/Display", 0);
             }
             // Applied once, after both size and display mode are settled.
@@ -95,9 +94,8 @@ namespace MidaLin
                 PlayerPrefs.SetInt("Video/Shadows", 3);
             }
 
-            int val2 = PlayerPrefs.GetInt("Video/Shadows");
             // Unknown values fall through and keep the current shadow settings.
-            switch (val2)
+            switch (PlayerPrefs.GetInt("Video/Shadows"))
             {
                 case 0:
                     QualitySettings.shadowResolution = ShadowResolution.Low;

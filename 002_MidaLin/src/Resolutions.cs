@@ -1,4 +1,3 @@
-using TMPro;
 using UnityEngine;
 
 namespace MidaLin
@@ -8,11 +7,9 @@ namespace MidaLin
         private void Awake()
         {
             MenuToggle toggle = GetComponent<MenuToggle>();
-            Resolution[] resolutions = Screen.resolutions;
-            Resolution currentResolution = Screen.currentResolution;
             // Entries follow Screen.resolutions order, so a list position matches the index stored
             // under Video/Resolution.
-            foreach (Resolution resolution in resolutions)
+            foreach (Resolution resolution in Screen.resolutions)
             {
                 toggle.options.Add(resolution.width + " × " + resolution.height + " (" + resolution.refreshRate + "Hz)");
             }
